@@ -1,0 +1,26 @@
+using UnityEngine;
+using ArabicSupport;
+
+
+namespace I2.Loc
+{
+	public static class ScriptLocalization
+	{
+		public static string Get( string Term )
+		{
+			return Get(Term, false);
+		}
+		/// <summary>
+		/// Overloads default to no right-to-left fixing and a max line length of 0, then defer to
+		/// LocalizationManager.
+		/// </summary>
+		public static string Get( string Term, bool FixForRTL )
+		{
+			return Get( Term, FixForRTL, 0 );
+		}
+		public static string Get( string Term, bool FixForRTL, int maxLineLengthForRTL )
+		{
+			return LocalizationManager.GetTermTranslation( Term, FixForRTL, maxLineLengthForRTL );
+		}
+	}
+}

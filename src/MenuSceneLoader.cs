@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class MenuSceneLoader : MonoBehaviour
+{
+	public GameObject menuUI;
+
+	private GameObject m_Go;
+
+	private void Awake()
+	{
+		// Creates one copy of menuUI per instance of this component, at Awake.
+		if (m_Go == null)
+		{
+			m_Go = Object.Instantiate(menuUI);
+		}
+	}
+}
