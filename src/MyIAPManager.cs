@@ -26,7 +26,19 @@ public class MyIAPManager : MonoBehaviour, IStoreListener
 
     IStoreController controller;
     IExtensionProvider extensions;
-    public static PurchaseID_Controller[] purchaseIDController;
+    public static PurchaseID_Controller[] purchaseIDController =
+    {
+        new PurchaseID_Controller { purchaseableType = ProductType.Consumable, itemType = ItemType.Gold, purchaseID = "gold_pack_1" },
+        new PurchaseID_Controller { purchaseableType = ProductType.Consumable, itemType = ItemType.Gold, purchaseID = "gold_pack_2" },
+        new PurchaseID_Controller { purchaseableType = ProductType.NonConsumable, itemType = ItemType.RemoveAds, purchaseID = "remove_ads" },
+        new PurchaseID_Controller { purchaseableType = ProductType.Consumable, itemType = ItemType.Gold, purchaseID = "gold_pack_3" },
+        new PurchaseID_Controller { purchaseableType = ProductType.Consumable, itemType = ItemType.Gold, purchaseID = "gold_pack_4" },
+        new PurchaseID_Controller { purchaseableType = ProductType.Consumable, itemType = ItemType.Gold, purchaseID = "gold_pack_5" },
+        new PurchaseID_Controller { purchaseableType = ProductType.Consumable, itemType = ItemType.Gold, purchaseID = "gold_pack_6" },
+        new PurchaseID_Controller { purchaseableType = ProductType.Consumable, itemType = ItemType.Gold, purchaseID = "gold_pack_7" },
+        new PurchaseID_Controller { purchaseableType = ProductType.Consumable, itemType = ItemType.Cash, purchaseID = "cash_pack_1" },
+        new PurchaseID_Controller { purchaseableType = ProductType.NonConsumable, itemType = ItemType.UnlockAll, purchaseID = "unlock_all" },
+    };
     public static string currentPurchaseIDs;
     string currentPurchaseID;
     int itemtypeIndex;
@@ -51,7 +63,7 @@ public class MyIAPManager : MonoBehaviour, IStoreListener
         var appReceipt = appleConfig.appReceipt;
         var canMakePay = appleConfig.canMakePayments;
 
-        // purchaseIDController must be assigned before Start runs. Every entry is registered with
+        // purchaseIDController's entries are declared with the field. Every entry is registered with
         // its own store type.
         for (int i = 0; i < purchaseIDController.Length; i++)
         {

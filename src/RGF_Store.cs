@@ -398,9 +398,18 @@ public class RGF_Store : MonoBehaviour
         adspic.SetActive(false);
         MainControl.SetActive(value: true);
         soundmanager.btnClickSound();
-        GameObject.Find("RateUs").SetActive(false);
-        GameObject.Find("RemoveAds").SetActive(false);
-        GameObject.Find("more").SetActive(false);
+        if ((bool)GameObject.Find("RateUs"))
+        {
+            GameObject.Find("RateUs").SetActive(false);
+        }
+        if ((bool)GameObject.Find("RemoveAds"))
+        {
+            GameObject.Find("RemoveAds").SetActive(false);
+        }
+        if ((bool)GameObject.Find("more"))
+        {
+            GameObject.Find("more").SetActive(false);
+        }
         if ((bool)base.transform.Find("MainMenu/more"))
         {
             base.transform.Find("MainMenu/more").localScale = Vector3.zero;

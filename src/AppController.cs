@@ -1,0 +1,1 @@
+public class AppController { public static bool adShowing; }
