@@ -48,9 +48,10 @@ public static class Scenes
         Make("more", mainMenu);
         Make("RateUs", menu.gameObject);
         Make("RemoveAds", menu.gameObject);
-        Make("FreeCoins", mainMenu);
+        Make("FreeCoins", menu.gameObject);
         menu.firstMenu = mainMenu;
         menu.removeadbtn = Make("btnRemoveAds", mainMenu);
+        menu.quitPannel = Make("QuitPanel", menu.gameObject, false);
         menu.notificationCircle = Make("notificationCircle", mainMenu);
         menu.notificationCircleText = Add<Text>("notificationCircleText", menu.notificationCircle);
         menu.adspic = Make("adspic", menu.gameObject, false);

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using UnityEngine;
 
 namespace I2.Loc
 {
@@ -12,7 +13,7 @@ namespace I2.Loc
         static Dictionary<string, string[]> terms;
         static string currentLanguage;
 
-        // Starts as the file's first language.
+        // Starts as the file's first language; a language made current is saved, as the asset does.
         public static string CurrentLanguage
         {
             get
@@ -24,6 +25,7 @@ namespace I2.Loc
             {
                 Load();
                 currentLanguage = value;
+                PlayerPrefs.SetString("I2 Language", value);
             }
         }
 

@@ -76,6 +76,7 @@ namespace UnityEngine
             Input.mouseDown = false;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             RenderSettings.skybox = null;
+            QualitySettings.SetQualityLevel(0);
         }
 
         /// <summary>
