@@ -308,7 +308,7 @@ public static class Scenes
         SceneAndURLLoader loader = Add<SceneAndURLLoader>("SceneAndURLLoader");
         Add<PauseMenu>("PauseMenu", loader.gameObject);
         Camera main = Add<Camera>("MainCamera");
-        main.tag = "MainCamera";
+        main.gameObject.tag = "MainCamera";
         main.transform.localPosition = new Vector3(0f, 10f, -10f);
         main.transform.localRotation = Quaternion.Euler(45f, 0f, 0f);
         Add<BoxCollider>("Ground").size = new Vector3(100f, 1f, 100f);

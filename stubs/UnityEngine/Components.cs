@@ -269,7 +269,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A download: a GET made when it is created, so that it is done when a coroutine next asks.
+    /// A download: a GET made when it is created, so that it is done when a coroutine goes on.
     /// </summary>
     public class WWW
     {
@@ -294,11 +294,6 @@ namespace UnityEngine
             {
                 error = e.GetBaseException().Message;
             }
-        }
-
-        public bool isDone
-        {
-            get { return true; }
         }
     }
 }

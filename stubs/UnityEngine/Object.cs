@@ -137,11 +137,6 @@ namespace UnityEngine
             get { return (Transform)components[0]; }
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public bool activeSelf
         {
             get { return active; }
@@ -212,11 +207,6 @@ namespace UnityEngine
             return EngineHost.Live().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null);
-        }
-
         /// <summary>
         /// Calls the method by name, private ones too, on every component of this object that has it.
         /// </summary>
@@ -251,7 +241,6 @@ namespace UnityEngine
         public string tag
         {
             get { return gameObject.tag; }
-            set { gameObject.tag = value; }
         }
 
         public T GetComponent<T>()
@@ -389,11 +378,6 @@ namespace UnityEngine
         {
             get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
-        }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
         }
 
         public void SetParent(Transform parent, bool worldPositionStays)
