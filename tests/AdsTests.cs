@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -17,22 +16,6 @@ public class AdsTests : GameTest
         {
             target = t;
         }
-    }
-
-    static string Log(Action act)
-    {
-        TextWriter was = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            act();
-        }
-        finally
-        {
-            Console.SetOut(was);
-        }
-        return log.ToString();
     }
 
     static int Paid(string line)

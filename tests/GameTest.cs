@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -47,6 +48,25 @@ public abstract class GameTest
         {
             Program.Run(line);
         }
+    }
+
+    /// <summary>
+    /// What the act writes to the console: the game's log and the services' prints.
+    /// </summary>
+    protected static string Log(Action act)
+    {
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            act();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
     }
 
     protected static T Get<T>(string name)

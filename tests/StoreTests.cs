@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -21,22 +20,6 @@ public class StoreTests : GameTest
     static void Repeat(string line, int times)
     {
         Play(Enumerable.Repeat(line, times).ToArray());
-    }
-
-    static string Log(params string[] lines)
-    {
-        TextWriter console = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            Play(lines);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return log.ToString();
     }
 
     static List<string> Payments(bool paid = true)
@@ -256,9 +239,9 @@ public class StoreTests : GameTest
         Assert.True(Shop.erroPanel.activeSelf);
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         List<string> asked = Payments(false);
-        Assert.DoesNotContain("1000 Coins Added", Log("click MyIAPManager CashInApp 0 1000", "wait 0.1"));
+        Assert.DoesNotContain("1000 Coins Added", Log(() => Play("click MyIAPManager CashInApp 0 1000", "wait 0.1")));
         UnityPurchasing.payment = p => true;
-        Assert.Contains("1000 Coins Added", Log("click MyIAPManager CashInApp 0 1000", "wait 0.1"));
+        Assert.Contains("1000 Coins Added", Log(() => Play("click MyIAPManager CashInApp 0 1000", "wait 0.1")));
         Assert.Equal(new[] { "cash_pack_1" }, asked);
     }
 
@@ -289,7 +272,7 @@ public class StoreTests : GameTest
         List<string> asked = Payments(false);
         string[] catalogue = MyIAPManager.purchaseIDController.Select(p => p.purchaseID).Append("subscription").ToArray();
         Play(catalogue.Select(id => "click MyIAPManager BuyProductID " + id + " 0").ToArray());
-        Assert.Contains("Not supported on this platform", Log("click MyIAPManager RestorePurchases", "wait 0.1"));
+        Assert.Contains("Not supported on this platform", Log(() => Play("click MyIAPManager RestorePurchases", "wait 0.1")));
         Assert.Equal(catalogue, asked);
     }
 }
