@@ -106,6 +106,7 @@ namespace UnityEngine
             }
             Time.deltaTime = step * Time.timeScale;
             Time.time += Time.deltaTime;
+            KeyValuePair<MonoBehaviour, IEnumerator>[] running = coroutines.ToArray();
             foreach (MonoBehaviour b in behaviours.ToArray())
             {
                 if (b.onEnabled && !b.started && !b.destroyed)
@@ -121,7 +122,7 @@ namespace UnityEngine
                     b.Call("Update");
                 }
             }
-            foreach (KeyValuePair<MonoBehaviour, IEnumerator> routine in coroutines.ToArray())
+            foreach (KeyValuePair<MonoBehaviour, IEnumerator> routine in running)
             {
                 if (routine.Key.destroyed || !routine.Value.MoveNext())
                 {
