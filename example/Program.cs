@@ -127,7 +127,8 @@ public static class Program
     }
 
     /// <summary>
-    /// The player moves a slider, a toggle or a dropdown.
+    /// The player moves a slider, a toggle or a dropdown, or holds a pedal (1) or lets it go
+    /// (0); on a truck, the speed the vehicle asset would report.
     /// </summary>
     static void Set(GameObject target, string value)
     {
@@ -138,6 +139,14 @@ public static class Program
         else if (target.GetComponent<Toggle>() != null)
         {
             target.GetComponent<Toggle>().isOn = value == "1" || value == "true";
+        }
+        else if (target.GetComponent<RCC_UIController>() != null)
+        {
+            target.GetComponent<RCC_UIController>().pressing = value == "1" || value == "true";
+        }
+        else if (target.GetComponent<RCC_CarControllerV3>() != null)
+        {
+            target.GetComponent<RCC_CarControllerV3>().speed = Number(value);
         }
         else
         {

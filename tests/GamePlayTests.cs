@@ -329,27 +329,19 @@ public class GamePlayTests : GameTest
     {
         Level(2, 1);
         var wheel = GameObject.Find("Wheel0").transform;
-        var gas = Get<RCC_UIController>("Gas");
-        Get<RCC_CarControllerV3>("Truck0").speed = 0.5f;
-        gas.pressing = true;
-        Play("wait 0.1");
+        Play("set Truck0 0.5", "set Gas 1");
         Assert.Equal(Quaternion.identity, wheel.localRotation);
-        Get<RCC_CarControllerV3>("Truck0").speed = 2f;
-        Play("wait 0.1");
+        Play("set Truck0 2");
         float x = wheel.localRotation.x;
         Assert.True(x > 0f);
-        gas.pressing = false;
-        Play("wait 0.1");
+        Play("set Gas 0");
         Assert.True(wheel.localRotation.x > x);
-        Get<RCC_UIController>("Brake").pressing = true;
         x = wheel.localRotation.x;
-        Play("wait 0.1");
+        Play("set Brake 1");
         Assert.True(wheel.localRotation.x < x);
 
         Level(2, 1, 6);
-        Get<RCC_CarControllerV3>("Truck6").speed = 0.5f;
-        Get<RCC_UIController>("Gas").pressing = true;
-        Play("wait 0.1");
+        Play("set Truck6 0.5", "set Gas 1");
         Assert.True(GameObject.Find("Wheel0").transform.localRotation.x > 0f);
         Assert.Equal(Quaternion.identity, GameObject.Find("Wheel2").transform.localRotation);
     }
