@@ -132,17 +132,18 @@ public static class Program
     /// </summary>
     static void Set(GameObject target, string value)
     {
+        bool on = value == "1" || value == "true";
         if (target.GetComponent<Slider>() != null)
         {
             target.GetComponent<Slider>().value = Number(value);
         }
         else if (target.GetComponent<Toggle>() != null)
         {
-            target.GetComponent<Toggle>().isOn = value == "1" || value == "true";
+            target.GetComponent<Toggle>().isOn = on;
         }
         else if (target.GetComponent<RCC_UIController>() != null)
         {
-            target.GetComponent<RCC_UIController>().pressing = value == "1" || value == "true";
+            target.GetComponent<RCC_UIController>().pressing = on;
         }
         else if (target.GetComponent<RCC_CarControllerV3>() != null)
         {
