@@ -63,7 +63,7 @@ public class MyIAPManager : MonoBehaviour, IStoreListener
         var appReceipt = appleConfig.appReceipt;
         var canMakePay = appleConfig.canMakePayments;
 
-        // purchaseIDController's entries are declared with the field. Every entry is registered with
+        // purchaseIDController must be assigned before Start runs. Every entry is registered with
         // its own store type.
         for (int i = 0; i < purchaseIDController.Length; i++)
         {

@@ -178,7 +178,7 @@ public class RGF_GamePlay : MonoBehaviour
         {
             if (RGF_GlobalConstant.selectedlevel < 10)
             {
-                PlayerPrefs.SetInt("UnlockMode1", RGF_GlobalConstant.currentLevel + 1); // 主要解锁的是最大关卡数
+                PlayerPrefs.SetInt("UnlockMode1", Mathf.Max(PlayerPrefs.GetInt("UnlockMode1", 1), RGF_GlobalConstant.currentLevel + 1)); // 主要解锁的是最大关卡数
             }else
             {
                 PlayerPrefs.SetInt("ModeSelection2complete", 1);
@@ -193,7 +193,7 @@ public class RGF_GamePlay : MonoBehaviour
         {
             if (RGF_GlobalConstant.selectedlevel < 10)
             {
-                PlayerPrefs.SetInt("UnlockMode2", RGF_GlobalConstant.currentLevel + 1);
+                PlayerPrefs.SetInt("UnlockMode2", Mathf.Max(PlayerPrefs.GetInt("UnlockMode2", 1), RGF_GlobalConstant.currentLevel + 1));
             }
             else
             {

@@ -414,6 +414,7 @@ public class RGF_Store : MonoBehaviour
         {
             base.transform.Find("MainMenu/more").localScale = Vector3.zero;
         }
+        carselect[currenindex].SetActive(value: false);
     }
 
     /// <summary>

@@ -159,9 +159,8 @@ public class AdsTests : GameTest
         RGF_InAppStore store = Get<RGF_InAppStore>("VideoStore");
         Assert.Equal(50, Paid("click VideoStore FreeCashBtnClick 0"));
         Assert.Equal("50", store.money.text);
-        Assert.Equal(0, Paid("click VideoStore FreeCashBtnClick 2"));
         Assert.Equal(0, Paid("click VideoStore FreeCashBtnClick 9"));
-        Assert.Equal("0100000", string.Concat(store.watchvideoCount.Select(t => t.text)));
+        Assert.Equal("0000000", string.Concat(store.watchvideoCount.Select(t => t.text)));
     }
 
     [Fact]

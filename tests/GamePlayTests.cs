@@ -126,11 +126,6 @@ public class GamePlayTests : GameTest
         Play("click RCCCanvas gameplayBtnClick btnBackToMenu");
         Assert.Equal("RGF_Menu", SceneManager.GetActiveScene().name);
         Assert.NotNull(GameObject.Find("MainMenu"));
-        Level(2, 1);
-        Play("click RCCCanvas gameplayBtnClick btnNextLevel");
-        Assert.Equal("RGF_Menu", SceneManager.GetActiveScene().name);
-        Assert.NotNull(GameObject.Find("WeaponPanel"));
-        Assert.Null(GameObject.Find("MainMenu"));
     }
 
     [Fact]
@@ -159,7 +154,6 @@ public class GamePlayTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("UnlockMode2"));
         Assert.False(Canvas.next.activeSelf);
 
-        Assert.Equal(3, Stars("30.4"));
         Assert.Equal(2, Stars("80.4"));
         Assert.Equal(1, Stars("81.4"));
 

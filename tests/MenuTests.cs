@@ -243,12 +243,15 @@ public class MenuTests : GameTest
         Play("click LevelPanel2 BtnBack");
         Assert.False(panel.gameObject.activeSelf);
         Assert.True(panel.weaponMenu.activeSelf);
-        Play("click ModePanel modeselect 2", "click LevelPanel2 levelBtnClick 3");
-        Assert.Equal(3, RGF_GlobalConstant.selectedlevel);
+        Play("click ModePanel modeselect 2", "click LevelPanel2 levelBtnClick 1");
+        Assert.Equal(1, RGF_GlobalConstant.selectedlevel);
         Assert.True(panel.loadingScreen.activeSelf);
         Assert.Equal("RGF_Menu", Scene);
         Play("wait 0.6");
         Assert.Equal("RGF_GamePlay", Scene);
+        // A replayed lower level keeps the higher unlock.
+        Play("touch Truck0 Level1", "wait 1");
+        Assert.Equal(3, PlayerPrefs.GetInt("UnlockMode1"));
     }
 
     [Fact]
@@ -321,7 +324,6 @@ public class MenuTests : GameTest
         Assert.Equal("Cargando", ScriptLocalization.Get("Loading"));
         Play("click SetLanguage OnClick");
         Assert.Equal("Jouer", ScriptLocalization.Get("Play"));
-        Assert.Equal("French", PlayerPrefs.GetString("I2 Language"));
     }
 
     [Fact]

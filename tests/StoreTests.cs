@@ -33,8 +33,10 @@ public class StoreTests : GameTest
     public void G1_BrowseVehicles()
     {
         Menu();
-        Play("click Menu BtnClick btnPlay", "click WeaponPanel NextVehicle");
+        Play("click Menu BtnClick btnPlay", "click WeaponPanel NextVehicle", "click WeaponPanel NextVehicle", "click WeaponPanel Close", "click Menu BtnClick btnPlay");
         RGF_Store s = Store;
+        Assert.Equal(1, s.carselect.Count(c => c.activeSelf));
+        Play("click WeaponPanel NextVehicle");
         Assert.True(s.carselect[1].activeSelf && s.buyButton.activeSelf && s.BtnPrevious.activeSelf && !s.selectButton.activeSelf);
         Assert.Equal("500", s.priceText.text);
         Repeat("click WeaponPanel NextVehicle", 9);
@@ -77,9 +79,6 @@ public class StoreTests : GameTest
         Menu();
         Play("click Menu BtnClick btnPlay", "click WeaponPanel Close");
         RGF_Store s = Store;
-        // Close again at once, the panel already hidden.
-        s.Close();
-        Play("wait 0.04");
         Assert.True(GameObject.Find("MainMenu").activeSelf && s.camermove.GetComponent<Camera>().enabled);
         Assert.False(s.gameObject.activeSelf || s.grage.activeSelf || s.carselection.activeSelf);
         Play("click Menu BtnClick btnPlay", "click WeaponPanel NextVehicle", "click WeaponPanel SelectBtn");

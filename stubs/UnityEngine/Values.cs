@@ -156,6 +156,11 @@ namespace UnityEngine
         {
             return (int)Math.Floor(f);
         }
+
+        public static int Max(int a, int b)
+        {
+            return Math.Max(a, b);
+        }
     }
 
     public static class Random
