@@ -110,7 +110,8 @@ public static class Program
     }
 
     /// <summary>
-    /// A button: the public method on the object's scripts, with the typed arguments.
+    /// A button: the public method on the object's scripts, with the typed arguments, when a
+    /// scene's button calls it.
     /// </summary>
     static void Click(GameObject target, string method, string[] args)
     {
@@ -119,6 +120,12 @@ public static class Program
             MethodInfo m = script.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m != null)
             {
+                string handler = script.GetType().Name + "." + method;
+                if (!Scenes.Buttons.Contains(handler))
+                {
+                    Console.WriteLine("No button calls " + handler);
+                    return;
+                }
                 m.Invoke(script, m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
                 return;
             }

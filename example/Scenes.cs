@@ -15,6 +15,35 @@ public static class Scenes
 {
     static List<GameObject> roots = new List<GameObject>();
 
+    /// <summary>
+    /// The handlers the scenes' buttons call, as each button's On Click names one. Grants that
+    /// follow a payment, an ad or a trigger are called by the game's own code, not by a button.
+    /// </summary>
+    public static readonly string[] Buttons =
+    {
+        "RGF_MainMenu.BtnClick",
+        "RGF_Store.SelectedGun", "RGF_Store.NextVehicle", "RGF_Store.PreviousVehicle", "RGF_Store.Buy", "RGF_Store.CancelBtn",
+        "RGF_Store.WatchVideo", "RGF_Store.StorePannel", "RGF_Store.Close", "RGF_Store.SelectBtn", "RGF_Store.UnlockAll",
+        "RGF_InAppStore.BtnClick", "RGF_InAppStore.FreeCashBtnClick", "RGF_InAppStore.InAppGoldClick", "RGF_InAppStore.ItemBtnClick", "RGF_InAppStore.InAppCashClick",
+        "InAppPurchased.Clicked",
+        "ModeSelection.modeselect", "ModeSelection.BtnGO", "ModeSelection.close",
+        "RGF_LevelSelectionController.levelBtnClick", "RGF_LevelSelectionController.BtnGO", "RGF_LevelSelectionController.BtnBack",
+        "RGF_MissionObjective.BtnGO", "RGF_MissionObjective.BtnBack",
+        "RGF_Setting.LowQuailty", "RGF_Setting.MediumQuailty", "RGF_Setting.HighQuailty", "RGF_Setting.setlangauge",
+        "SetLanguage.OnClick",
+        "AchievementManager.LevelUp", "AchievementManager.Close", "AchievementItem.ClaimBtn",
+        "RGF_GamePlay.gameplayBtnClick", "RGF_GamePlay.IsRecoverHealth",
+        "GameController.reset", "GameController.watchvideoad", "GameController.ShowRewardedAd",
+        "controlswitch.Switch", "CameraSwitch.NextCamera",
+        "ShowAds.ChartBoostMMEnd", "ShowAds.ChartBoostGLEnd", "ShowAds.ChartBoostStatic", "ShowAds.ChartBoost",
+        "ShowAds.AdMobBanner", "ShowAds.AdMobInterstitial", "ShowAds.HideAdMobBanner", "ShowAds.DestroyAdMobBanner",
+        "ShowAds.ShowAppLovin", "ShowAds.ShowAppLovinRewarded", "ShowAds.ShowAppLovinBanner", "ShowAds.HideAppLovinBanner", "ShowAds.DestroyAppLovinBanner",
+        "ShowAds.ShowVungle", "ShowAds.VungleRewarded", "ShowAds.ShowUnity", "ShowAds.ShowUnityRewardedAd", "ShowAds.ShowRewardedAd",
+        "ShowAds.EnableRewarded", "ShowAds.EnableSimple",
+        "SceneAndURLLoader.SceneLoad", "SceneAndURLLoader.LoadURL",
+        "MyIAPManager.BuyProductID", "MyIAPManager.CashInApp", "MyIAPManager.GoldInApp", "MyIAPManager.RestorePurchases",
+    };
+
     public static void Register()
     {
         EngineHost.RegisterScene(0, "Splash", BuildSplash);

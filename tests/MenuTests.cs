@@ -207,6 +207,8 @@ public class MenuTests : GameTest
         };
         Menu();
         Play("click Ads AdMobBanner", "click Menu BtnClick btnRemoveAds", "wait 0.1");
+        // No button calls the grant itself.
+        Assert.Contains("No button calls Data.RemoveAdsPurchased", Log(() => Play("click Data RemoveAdsPurchased")));
         Assert.Equal("remove_ads", asked);
         Assert.Equal(0, PlayerPrefs.GetInt("RemoveAds"));
         Assert.True(AdMob.bannerLoaded);
