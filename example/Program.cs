@@ -2,7 +2,10 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using ChartboostSDK;
+using I2.Loc;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -47,8 +50,8 @@ public static class Program
     }
 
     /// <summary>
-    /// Plays one typed command: click, set, tap, touch, mouse, wait or show. A touch of the
-    /// player's is followed by the frame it happens in.
+    /// Plays one typed command: click, set, tap, touch, mouse, wait, show, network or fill. A
+    /// touch of the player's is followed by the frame it happens in.
     /// </summary>
     public static void Run(string line)
     {
@@ -82,7 +85,16 @@ public static class Program
                 }
                 break;
             case "show":
-                Show(Find(rest).transform, "");
+                Console.WriteLine("time scale " + Time.timeScale + ", volume " + AudioListener.volume + ", quality " + QualitySettings.GetQualityLevel() + ", language " + LocalizationManager.CurrentLanguage);
+                // A hidden object is shown too, when no active one has the name.
+                Transform shown = UnityEngine.Object.FindObjectsOfType<Transform>(true).Where(t => t.name == rest).OrderBy(t => !t.gameObject.activeInHierarchy).FirstOrDefault();
+                Show(shown != null ? shown : Find(rest).transform, "");
+                return;
+            case "network":
+                Application.internetReachability = words[1] == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+                return;
+            case "fill":
+                Fill(words[1], words[2] == "on");
                 return;
             default:
                 Console.WriteLine("Unknown command: " + words[0]);
@@ -162,10 +174,73 @@ public static class Program
         }
     }
 
+    /// <summary>
+    /// Whether an ad network has an ad to give when asked.
+    /// </summary>
+    static void Fill(string network, bool on)
+    {
+        switch (network)
+        {
+            case "UnityAds":
+                Advertisement.noFill = !on;
+                break;
+            case "AdMob":
+                AdMob.noFill = !on;
+                break;
+            case "AppLovin":
+                AppLovin.noFill = !on;
+                break;
+            case "Vungle":
+                Vungle.noFill = !on;
+                break;
+            case "Chartboost":
+                Chartboost.noFill = !on;
+                break;
+            default:
+                throw new ArgumentException("No ad network named " + network);
+        }
+    }
+
+    /// <summary>
+    /// The object and its children as the screen shows them: pose, state, sprite, sound and texts.
+    /// </summary>
     static void Show(Transform t, string indent)
     {
         string line = indent + t.name + (t.gameObject.activeSelf ? "" : " (hidden)");
+        if (t.localPosition.ToString() != Vector3.zero.ToString())
+        {
+            line += " at " + t.localPosition;
+        }
+        if (Math.Abs(t.localRotation.w) < 0.99999f)
+        {
+            line += " turned " + t.localRotation.eulerAngles;
+        }
+        if (t.localScale.ToString() != Vector3.one.ToString())
+        {
+            line += " scaled " + t.localScale;
+        }
+        Image image = t.GetComponent<Image>();
+        if (image != null && image.sprite != null)
+        {
+            line += " sprite " + image.sprite.name;
+        }
+        if (t.gameObject.GetComponents<Behaviour>().Any(b => (b is Camera || b is Animator || b is RCC_Camera) && !b.enabled))
+        {
+            line += " (off)";
+        }
+        if (t.GetComponent<AudioSource>() != null && t.GetComponent<AudioSource>().isPlaying)
+        {
+            line += " (playing)";
+        }
+        if (t.GetComponent<Rigidbody>() != null && t.GetComponent<Rigidbody>().isKinematic)
+        {
+            line += " (frozen)";
+        }
         Text text = t.GetComponent<Text>();
+        if (text != null && !text.color.Equals(default(Color)))
+        {
+            line += string.Format(CultureInfo.InvariantCulture, " colour ({0}, {1}, {2}, {3})", text.color.r, text.color.g, text.color.b, text.color.a);
+        }
         if (text != null)
         {
             line += ": " + text.text;

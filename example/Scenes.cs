@@ -201,7 +201,7 @@ public static class Scenes
         item.claimBtn = Make("claimBtn", item.gameObject, false);
         achievements.achivementPrefeb = item.gameObject;
 
-        ShowAds ads = Add<ShowAds>("Ads");
+        ShowAds ads = Add<ShowAds>("Ads", shop.gameObject);
         ads.simple = Make("simple", ads.gameObject, false);
         ads.rewarded = Make("rewarded", ads.gameObject, false);
         Finish();

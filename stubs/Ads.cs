@@ -114,12 +114,22 @@ public static class AppLovin
 
     public static void LoadRewardedInterstitial()
     {
-        rewardedLoaded |= !noFill;
+        rewardedLoaded |= Load();
     }
 
     public static void PreloadInterstitial()
     {
-        interstitialLoaded |= !noFill;
+        interstitialLoaded |= Load();
+    }
+
+    // A load that finds no fill sends LOADFAILED on a later frame.
+    static bool Load()
+    {
+        if (noFill)
+        {
+            EngineHost.Later(() => Send("LOADFAILED"));
+        }
+        return !noFill;
     }
 
     public static bool IsIncentInterstitialReady()

@@ -110,7 +110,8 @@ public class AdsTests : GameTest
         AppLovin.noFill = true;
         GameController game = GameOver();
         AppLovin.noFill = false;
-        Lovin("LOADFAILED");
+        Assert.False(AppLovin.IsIncentInterstitialReady());
+        Play("wait 0.04");
         Assert.True(AppLovin.IsIncentInterstitialReady());
         Advertisement.noFill = true;
         game.ShowRewardedAd();

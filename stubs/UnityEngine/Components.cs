@@ -22,8 +22,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-
         public bool isPlaying { get; private set; }
 
         public void Play()
@@ -76,11 +74,9 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public Vector3 velocity;
 
         public void AddForce(Vector3 force)
         {
-            velocity = velocity + force;
         }
     }
 

@@ -104,6 +104,11 @@ namespace UnityEngine
         {
             return EngineHost.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
         }
+
+        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
+        {
+            return EngineHost.Live().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+        }
     }
 
     public sealed class GameObject : Object

@@ -98,6 +98,25 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
+        /// <summary>
+        /// The Euler angles in degrees, each from 0 to 360, that Euler turns back into this rotation.
+        /// </summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                double ex = Math.Asin(Math.Max(-1.0, Math.Min(1.0, 2.0 * (w * x - y * z))));
+                double ey = Math.Atan2(2.0 * (w * y + x * z), 1.0 - 2.0 * (x * x + y * y));
+                double ez = Math.Atan2(2.0 * (w * z + x * y), 1.0 - 2.0 * (x * x + z * z));
+                return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
+            }
+        }
+
+        static float Degrees(double radians)
+        {
+            return (float)((radians * 180.0 / Math.PI + 360.0) % 360.0);
+        }
+
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
             Vector3 n = axis.normalized;
