@@ -237,12 +237,12 @@ public static class Program
             line += " (frozen)";
         }
         Text text = t.GetComponent<Text>();
-        if (text != null && !text.color.Equals(default(Color)))
-        {
-            line += string.Format(CultureInfo.InvariantCulture, " colour ({0}, {1}, {2}, {3})", text.color.r, text.color.g, text.color.b, text.color.a);
-        }
         if (text != null)
         {
+            if (!text.color.Equals(default(Color)))
+            {
+                line += string.Format(CultureInfo.InvariantCulture, " colour ({0}, {1}, {2}, {3})", text.color.r, text.color.g, text.color.b, text.color.a);
+            }
             line += ": " + text.text;
         }
         if (t.GetComponent<Toggle>() != null)

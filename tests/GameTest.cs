@@ -89,6 +89,14 @@ public abstract class GameTest
     }
 
     /// <summary>
+    /// The AdMob banner, by its button in the video store, then back to the main menu.
+    /// </summary>
+    protected static void ShowBanner()
+    {
+        Play("click Menu BtnClick btnFreeCoins", "click Ads AdMobBanner", "click VideoStore BtnClick btnCancel");
+    }
+
+    /// <summary>
     /// The gameplay scene after the menu's choices of mode, level and truck.
     /// </summary>
     protected static void Level(int mode, int level, int truck = 0)

@@ -190,7 +190,8 @@ public class MenuTests : GameTest
     {
         UnityPurchasing.payment = p => p.definition.id == "remove_ads";
         Menu();
-        Play("click Menu BtnClick btnFreeCoins", "click Ads AdMobBanner", "click VideoStore BtnClick btnCancel", "click Menu BtnClick btnRemoveAds", "wait 0.1");
+        ShowBanner();
+        Play("click Menu BtnClick btnRemoveAds", "wait 0.1");
         Assert.Equal(1, PlayerPrefs.GetInt("RemoveAds"));
         Assert.False(AdMob.bannerLoaded);
         Assert.False(Get<RGF_MainMenu>("Menu").removeadbtn.activeSelf);
@@ -206,7 +207,8 @@ public class MenuTests : GameTest
             return false;
         };
         Menu();
-        Play("click Menu BtnClick btnFreeCoins", "click Ads AdMobBanner", "click VideoStore BtnClick btnCancel", "click Menu BtnClick btnRemoveAds", "wait 0.1");
+        ShowBanner();
+        Play("click Menu BtnClick btnRemoveAds", "wait 0.1");
         // No button calls the grant itself.
         Assert.Contains("No button calls Data.RemoveAdsPurchased", Log(() => Play("click Data RemoveAdsPurchased")));
         Assert.Equal("remove_ads", asked);

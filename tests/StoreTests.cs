@@ -92,7 +92,8 @@ public class StoreTests : GameTest
     {
         Saved.SetPurchasedItemList(new[] { 0, 3 });
         Menu();
-        Play("click Menu BtnClick btnFreeCoins", "click Ads AdMobBanner", "click VideoStore BtnClick btnCancel", "click Menu BtnClick btnPlay", "click WeaponPanel UnlockAll", "wait 0.1");
+        ShowBanner();
+        Play("click Menu BtnClick btnPlay", "click WeaponPanel UnlockAll", "wait 0.1");
         RGF_MainMenu menu = Get<RGF_MainMenu>("Menu");
         Assert.Equal(new[] { 0, 3 }, Saved.GetPurchaseItemList());
         Assert.Equal(0, Saved.GetUnlockAllPurchased() + PlayerPrefs.GetInt("RemoveAds"));
