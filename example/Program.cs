@@ -206,7 +206,8 @@ public static class Program
     /// </summary>
     static void Show(Transform t, string indent)
     {
-        string line = indent + t.name + (t.gameObject.activeSelf ? "" : " (hidden)");
+        // The shown object is hidden when a parent hides it; its children by their own state.
+        string line = indent + t.name + ((indent == "" ? t.gameObject.activeInHierarchy : t.gameObject.activeSelf) ? "" : " (hidden)");
         if (t.localPosition.ToString() != Vector3.zero.ToString())
         {
             line += " at " + t.localPosition;

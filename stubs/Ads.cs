@@ -122,7 +122,7 @@ public static class AppLovin
         interstitialLoaded |= Load();
     }
 
-    // A load that finds no fill sends LOADFAILED on a later frame.
+    // A load that finds no fill sends LOADFAILED on a later frame; an ad already loaded still plays.
     static bool Load()
     {
         if (noFill)
@@ -134,12 +134,12 @@ public static class AppLovin
 
     public static bool IsIncentInterstitialReady()
     {
-        return rewardedLoaded && !noFill;
+        return rewardedLoaded;
     }
 
     public static bool HasPreloadedInterstitial()
     {
-        return interstitialLoaded && !noFill;
+        return interstitialLoaded;
     }
 
     public static void ShowRewardedInterstitial()

@@ -107,18 +107,17 @@ public class AdsTests : GameTest
     [Fact]
     public void X3_AppLovinEvents()
     {
-        AppLovin.noFill = true;
         GameController game = GameOver();
-        AppLovin.noFill = false;
-        Assert.False(AppLovin.IsIncentInterstitialReady());
-        Play("wait 0.04");
-        Assert.True(AppLovin.IsIncentInterstitialReady());
-        Advertisement.noFill = true;
+        Advertisement.noFill = AppLovin.noFill = true;
         game.ShowRewardedAd();
         Assert.Equal(0f, AudioListener.volume);
         Play("wait 0.04");
-        Assert.True(game.Mainplayer.activeSelf && AppLovin.IsIncentInterstitialReady());
+        Assert.True(game.Mainplayer.activeSelf);
+        Assert.False(AppLovin.IsIncentInterstitialReady());
         Assert.Equal(1f, AudioListener.volume);
+        AppLovin.noFill = false;
+        Play("wait 0.04");
+        Assert.True(AppLovin.IsIncentInterstitialReady());
         Lovin("DISPLAYEDINTER");
         Assert.Equal(0f, AudioListener.volume);
         Lovin("HIDDENINTER");
@@ -128,8 +127,9 @@ public class AdsTests : GameTest
     [Fact]
     public void X4_VungleRewardedViewPays()
     {
+        AppLovin.noFill = true;
         GameController game = GameOver();
-        Advertisement.noFill = AppLovin.noFill = true;
+        Advertisement.noFill = true;
         game.ShowRewardedAd();
         Assert.Equal(0f, AudioListener.volume);
         Play("wait 0.04");
