@@ -112,7 +112,7 @@ public class Data : MonoBehaviour
         {
             case 0:
                 RGF_GameData.Instance.SetGold(50 + RGF_GameData.Instance.GetGold());
-                rgf.money.text = RGF_GameData.Instance.GetGold() + "";
+                rgf.gold.text = RGF_GameData.Instance.GetGold() + "";
                 break;
 
             case 1:

@@ -171,49 +171,58 @@ public class GameController : MonoBehaviour {
 			}
 
 		}
-		// Captures the chosen truck's start position as the respawn point until a checkpoint
+		// Captures the chosen truck's start pose as the respawn point until a checkpoint
 		// overrides it.
 		if (currentcar == 0) {
 			Mainplayer = Player [0];
 			Mainplayer.SetActive (true);
 			GameManager.Instance.position = Mainplayer.transform.localPosition;
-			GameManager.Instance.rotations = Quaternion.Euler (Mainplayer.transform.localRotation.x, Mainplayer.transform.localRotation.y, Mainplayer.transform.localRotation.z);
+			GameManager.Instance.rotations = Mainplayer.transform.localRotation;
 		} else if (currentcar == 1) {
 			Mainplayer = Player [1];
 			Mainplayer.SetActive (true);
 			GameManager.Instance.position = Mainplayer.transform.localPosition;
+			GameManager.Instance.rotations = Mainplayer.transform.localRotation;
 		} else if (currentcar == 2) {
 			Mainplayer = Player [2];
 			Mainplayer.SetActive (true);
 			GameManager.Instance.position = Mainplayer.transform.localPosition;
+			GameManager.Instance.rotations = Mainplayer.transform.localRotation;
 		} else if (currentcar == 3) {
 			Mainplayer = Player [3];
 			Mainplayer.SetActive (true);
 			GameManager.Instance.position = Mainplayer.transform.localPosition;
+			GameManager.Instance.rotations = Mainplayer.transform.localRotation;
 		} else if (currentcar == 4) {
 			Mainplayer = Player [4];
 			Mainplayer.SetActive (true);
 			GameManager.Instance.position = Mainplayer.transform.localPosition;
+			GameManager.Instance.rotations = Mainplayer.transform.localRotation;
 		} else if (currentcar == 5) {
 			Mainplayer = Player [5];
 			Mainplayer.SetActive (true);
 			GameManager.Instance.position = Mainplayer.transform.localPosition;
+			GameManager.Instance.rotations = Mainplayer.transform.localRotation;
 		} else if (currentcar == 6) {
 			Mainplayer = Player [6];
 			Mainplayer.SetActive (true);
 			GameManager.Instance.position = Mainplayer.transform.localPosition;
+			GameManager.Instance.rotations = Mainplayer.transform.localRotation;
 		} else if (currentcar == 7) {
 			Mainplayer = Player [7];
 			Mainplayer.SetActive (true);
 			GameManager.Instance.position = Mainplayer.transform.localPosition;
+			GameManager.Instance.rotations = Mainplayer.transform.localRotation;
 		} else if (currentcar == 8) {
 			Mainplayer = Player [8];
 			Mainplayer.SetActive (true);
 			GameManager.Instance.position = Mainplayer.transform.localPosition;
+			GameManager.Instance.rotations = Mainplayer.transform.localRotation;
 		} else if (currentcar == 9) {
 			Mainplayer = Player [9];
 			Mainplayer.SetActive (true);
 			GameManager.Instance.position = Mainplayer.transform.localPosition;
+			GameManager.Instance.rotations = Mainplayer.transform.localRotation;
 		}
 
 		// Copied after the mode branches so it holds the level's full budget, for example 150 for

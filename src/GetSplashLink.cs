@@ -75,8 +75,8 @@ public class GetSplashLink : MonoBehaviour
 
                     var dictstring = param;
 
-                    // A piece starting with its closing tag (index 0) adds no value.
-                    if (indexValue > 0)
+                    // A piece starting with its closing tag (index 0) adds an empty value.
+                    if (indexValue >= 0)
                     {
                         dictstring = dictstring.Substring(0, indexValue);
                         dictstring = dictstring.Trim();
@@ -100,7 +100,7 @@ public class GetSplashLink : MonoBehaviour
 
                     var dictstring = param;
 
-                    if (indexValue > 0)
+                    if (indexValue >= 0)
                     {
                         dictstring = dictstring.Substring(0, indexValue);
                         dictstring = dictstring.Trim();

@@ -46,14 +46,14 @@ public class Lovin : MonoBehaviour
         if (string.Equals(ev, "DISPLAYEDINTER") || string.Equals(ev, "VIDEOBEGAN"))
         {
             AppLovin.PreloadInterstitial();
-            AppController.adShowing = false;
+            AppController.adShowing = true;
             // Sound stays muted while an ad displays and comes back when it hides or stops.
             AudioListener.volume = 0;
         }
 
         if (string.Equals(ev, "HIDDENINTER") || string.Equals(ev, "VIDEOSTOPPED"))
         {
-            AppController.adShowing = true;
+            AppController.adShowing = false;
             AudioListener.volume = 1;
         }
         if (string.Equals(ev, "LOADEDINTER"))

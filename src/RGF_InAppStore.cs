@@ -163,7 +163,7 @@ public class RGF_InAppStore : MonoBehaviour
 			RGF_GameData.Instance.SetWatchVideo1(0);
 		}
 		watchvideoCount[0].text = RGF_GameData.Instance.GetWatchVideo1() + "";
-		money.text = RGF_GameData.Instance.GetGold() + "";
+		gold.text = RGF_GameData.Instance.GetGold() + "";
 	}
 	public void Watch2Success()
 	{
@@ -179,7 +179,7 @@ public class RGF_InAppStore : MonoBehaviour
 		}
 		watchvideoCount[1].text = RGF_GameData.Instance.GetWatchVideo2() + "";
 
-		money.text = RGF_GameData.Instance.GetGold() + "";
+		gold.text = RGF_GameData.Instance.GetGold() + "";
 	}
 	public void Watch3Success()
 	{
@@ -196,7 +196,7 @@ public class RGF_InAppStore : MonoBehaviour
 		}
 		watchvideoCount[2].text = RGF_GameData.Instance.GetWatchVideo3() + "";
 
-		money.text = RGF_GameData.Instance.GetGold() + "";
+		gold.text = RGF_GameData.Instance.GetGold() + "";
 	}
 	public void Watch4Success()
 	{
@@ -214,7 +214,7 @@ public class RGF_InAppStore : MonoBehaviour
 		}
 		watchvideoCount[3].text = RGF_GameData.Instance.GetWatchVideo4() + "";
 
-		money.text = RGF_GameData.Instance.GetGold() + "";
+		gold.text = RGF_GameData.Instance.GetGold() + "";
 	}
 	public void Watch5Success()
 	{
@@ -231,7 +231,7 @@ public class RGF_InAppStore : MonoBehaviour
 		}
 		watchvideoCount[4].text = RGF_GameData.Instance.GetWatchVideo5() + "";
 
-		money.text = RGF_GameData.Instance.GetGold() + "";
+		gold.text = RGF_GameData.Instance.GetGold() + "";
 	}
 	public void Watch6Success()
 	{
@@ -247,7 +247,7 @@ public class RGF_InAppStore : MonoBehaviour
 			RGF_GameData.Instance.SetWatchVideo6(0);
 		}
 		watchvideoCount[5].text = RGF_GameData.Instance.GetWatchVideo6() + "";
-		money.text = RGF_GameData.Instance.GetGold() + "";
+		gold.text = RGF_GameData.Instance.GetGold() + "";
 	}
 
 	public void Watch7Success()
@@ -263,7 +263,7 @@ public class RGF_InAppStore : MonoBehaviour
 			RGF_GameData.Instance.SetWatchVideo7(0);
 		}
 		watchvideoCount[6].text = RGF_GameData.Instance.GetWatchVideo7() + "";
-		money.text = RGF_GameData.Instance.GetGold() + "";
+		gold.text = RGF_GameData.Instance.GetGold() + "";
 	}
 
 	public void BtnClick(string name)

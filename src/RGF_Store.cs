@@ -165,7 +165,7 @@ public class RGF_Store : MonoBehaviour
     {
         Debug.Log("!! RGF_Store SelectedGun ======" + gunItem);
         index = gunItem;
-        RGF_GameData.Instance.SetCurrentGunIndex(index + 1);
+        RGF_GameData.Instance.SetCurrentGunIndex(index);
         // Out-of-range input is clamped to the last item and returns without changing what is
         // shown or playing a sound.
         if (index > Items.Length - 1)
@@ -252,11 +252,13 @@ public class RGF_Store : MonoBehaviour
         {
             index++;
             RGF_GameData.Instance.SetCurrentGunIndex(index);
-            // If Items is shorter than carselect, index stops at the last item and the method
-            // returns before switching vehicles or playing the sound.
+            // If Items is shorter than carselect, or SelectedGun picked a later item, index stops
+            // at the last item, is saved, and the method returns before switching vehicles or
+            // playing the sound.
             if (index > Items.Length - 1)
             {
                 index = Items.Length - 1;
+                RGF_GameData.Instance.SetCurrentGunIndex(index);
                 return;
             }
             BtnPrevious.SetActive(value: true);
@@ -288,6 +290,8 @@ public class RGF_Store : MonoBehaviour
 
     /// <summary>
     /// Mirror of NextVehicle, stepping back. At the first vehicle only the buy/select refresh runs.
+    /// If SelectedGun picked an earlier item, index stays at the first item while the vehicle steps
+    /// back.
     /// </summary>
     public void PreviousVehicle()
     {
@@ -295,7 +299,7 @@ public class RGF_Store : MonoBehaviour
         MyAdvertisementManager.OnShowNativeAds(3);
         if (currenindex > 0)
         {
-            index--;
+            index = Mathf.Max(index - 1, 0);
             RGF_GameData.Instance.SetCurrentGunIndex(index);
             if (index > Items.Length - 1)
             {

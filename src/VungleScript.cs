@@ -66,6 +66,7 @@ public class VungleScript : MonoBehaviour
 
         AppController.adShowing = false;
         AudioListener.volume = 1;
+        AudioListener.pause = false;
     }
 
     void adPlayableEvent(bool playable)

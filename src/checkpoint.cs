@@ -22,7 +22,7 @@ public class checkpoint : MonoBehaviour {
 		if (col.tag == "Player") {
 			// Respawn height is raised 0.75 units, so a point at y 2.0 is stored as 2.75.
 			GameManager.Instance.position = new Vector3 (nextpoint [0].transform.localPosition.x, nextpoint [0].transform.localPosition.y+ 0.75f, nextpoint [0].transform.localPosition.z);
-			GameManager.Instance.rotations = Quaternion.Euler (nextpoint [0].transform.localRotation.x, nextpoint [0].transform.localRotation.y, nextpoint [0].transform.localRotation.z);
+			GameManager.Instance.rotations = nextpoint [0].transform.localRotation;
 			GameManager.Instance.checkpoint = 1;
             sound.GetComponent<AudioSource>().Play();
             nextpoint [1].SetActive (true);

@@ -19,7 +19,7 @@ public class endlesscheckpoint : MonoBehaviour {
             // Respawn is this checkpoint's own pose, raised 0.75 units, so y 2.0 is stored as
             // 2.75.
             GameManager.Instance.position = new Vector3 (gameObject.transform.localPosition.x, gameObject.transform.localPosition.y+ 0.75f, gameObject.transform.localPosition.z);
-			GameManager.Instance.rotations = Quaternion.Euler (gameObject.transform.localRotation.x,gameObject.transform.localRotation.y,gameObject.transform.localRotation.z);
+			GameManager.Instance.rotations = gameObject.transform.localRotation;
 			GameManager.Instance.checkpoint = 1;
             sound.GetComponent<AudioSource>().Play();
             // Hidden after the first pass, so each checkpoint counts once.

@@ -143,7 +143,7 @@ public class AdsTests : GameTest
     {
         ShowAds ads = VideoStoreOpen();
         Assert.Equal(0, Paid("click Ads ShowVungle"));
-        Assert.False(VungleScript.simpleAd);
+        Assert.False(VungleScript.simpleAd || AudioListener.pause);
         ads.VungleRewarded();
         // The stand-in always completes a view: the SDK's event for one skipped.
         var finished = (Action<string, AdFinishedEventArgs>)typeof(Vungle).GetField("onAdFinishedEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
@@ -159,7 +159,7 @@ public class AdsTests : GameTest
         VideoStoreOpen();
         RGF_InAppStore store = Get<RGF_InAppStore>("VideoStore");
         Assert.Equal(50, Paid("click VideoStore FreeCashBtnClick 0"));
-        Assert.Equal("50", store.money.text);
+        Assert.Equal("50", store.gold.text);
         Assert.Equal(0, Paid("click VideoStore FreeCashBtnClick 9"));
         Assert.Equal("0000000", string.Concat(store.watchvideoCount.Select(t => t.text)));
     }

@@ -20,6 +20,22 @@ public class GamePlayTests : GameTest
         Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual);
     }
 
+    static readonly Quaternion Turned = Quaternion.Euler(0f, 90f, 0f);
+
+    // The endless level with the chosen truck placed turned, as a level may place it.
+    static Transform TurnedTruck(int truck)
+    {
+        Level(1, 0, truck);
+        EngineHost.RegisterScene(2, "RGF_GamePlay", () =>
+        {
+            Scenes.BuildGamePlay();
+            Object.FindObjectOfType<GameController>().Player[truck].transform.localRotation = Turned;
+        });
+        SceneManager.LoadScene(2);
+        Play("wait 0.1");
+        return GameObject.Find("Truck" + truck).transform;
+    }
+
     static int Stars(string drive)
     {
         Level(2, 1);
@@ -201,8 +217,7 @@ public class GamePlayTests : GameTest
     [Fact]
     public void D6_VideoRevivesTruckAtStoredPose()
     {
-        Level(1, 0);
-        var truck = GameObject.Find("Truck0");
+        var truck = TurnedTruck(0).gameObject;
         truck.transform.localPosition = new Vector3(3f, 2f, 80f);
         truck.transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
         Play("touch Truck0 GameoverZone", "wait 1.1", "click GameController watchvideoad");
@@ -210,7 +225,7 @@ public class GamePlayTests : GameTest
         Assert.True(truck.activeSelf);
         Assert.False(Game.newplayer.activeSelf);
         Assert.Equal(new Vector3(0f, 1f, 0f), truck.transform.localPosition);
-        Assert.Equal(Quaternion.identity, truck.transform.localRotation);
+        Assert.Equal(Turned, truck.transform.localRotation);
         Assert.False(Game.gameover);
         Assert.False(Canvas.gameoOver_P.activeSelf);
         Assert.Equal(Vector3.one, Get<Transform>("Gas").localScale);
@@ -250,6 +265,7 @@ public class GamePlayTests : GameTest
         Level(2, 1);
         var truck = GameObject.Find("Truck0").transform;
         var sound = Get<AudioSource>("TruckLevelCheckpointSound");
+        GameObject.Find("Checkpoint1").transform.localRotation = Turned;
         Play("touch Checkpoint1 Truck0");
         Assert.Equal(new Vector3(0f, 2.75f, 50f), Game.position);
         Assert.Equal(1, Game.checkpoint);
@@ -260,22 +276,23 @@ public class GamePlayTests : GameTest
         truck.localRotation = Quaternion.Euler(0f, 0f, 90f);
         Play("click GameController reset");
         Assert.Equal(new Vector3(0f, 2.75f, 50f), truck.localPosition);
-        Assert.Equal(Quaternion.identity, truck.localRotation);
+        Assert.Equal(Turned, truck.localRotation);
     }
 
     [Fact]
     public void D8_ResetToStartThenEndlessCheckpoint()
     {
-        Level(1, 0);
-        var truck = GameObject.Find("Truck0").transform;
+        var truck = TurnedTruck(3);
         truck.localPosition = new Vector3(9f, 0f, 70f);
         truck.localRotation = Quaternion.Euler(0f, 0f, 90f);
         Play("click GameController reset");
-        Assert.Equal(new Vector3(0f, 1f, 0f), truck.localPosition);
-        Assert.Equal(Quaternion.identity, truck.localRotation);
+        Assert.Equal(new Vector3(0f, 1f, 15f), truck.localPosition);
+        Assert.Equal(Turned, truck.localRotation);
         GameObject.Find("EndlessCheckpoint").transform.localPosition = new Vector3(0f, 2f, 300f);
-        Play("touch EndlessCheckpoint Truck0", "click GameController reset");
+        GameObject.Find("EndlessCheckpoint").transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+        Play("touch EndlessCheckpoint Truck3", "click GameController reset");
         Assert.Equal(new Vector3(0f, 2.75f, 300f), truck.localPosition);
+        Assert.Equal(Quaternion.Euler(0f, 180f, 0f), truck.localRotation);
         Assert.True(Get<AudioSource>("EndlessCheckpointSound").isPlaying);
         Assert.Null(GameObject.Find("EndlessCheckpoint"));
     }

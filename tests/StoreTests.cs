@@ -46,12 +46,19 @@ public class StoreTests : GameTest
         Assert.True(s.carselect[0].activeSelf && s.selectButton.activeSelf && s.BtnNext.activeSelf);
         Assert.False(s.BtnPrevious.activeSelf || s.buyButton.activeSelf || s.carselect[1].activeSelf);
         Play("click WeaponPanel SelectedGun 3");
+        Assert.Equal(3, Saved.GetCurrentGunIndex());
         Assert.True(s.Items[3].activeSelf && s.buyButton.activeSelf);
         Assert.Same(s.hoverImageGunBtn, s.allGunsBtnImage[3].sprite);
         Assert.Equal("1200", s.priceText.text);
         Play("click WeaponPanel SelectedGun 10");
         Assert.True(s.Items[3].activeSelf && s.Items.Count(i => i.activeSelf) == 1);
         Assert.Equal("1200", s.priceText.text);
+        // An item picked ahead of or behind the shown vehicle: index stays at the end item.
+        Play("click WeaponPanel SelectedGun 9", "click WeaponPanel NextVehicle");
+        Assert.Equal(9, Saved.GetCurrentGunIndex());
+        Play("click WeaponPanel SelectedGun 0", "click WeaponPanel NextVehicle", "click WeaponPanel SelectedGun 0", "click WeaponPanel PreviousVehicle");
+        Assert.Equal(0, Saved.GetCurrentGunIndex());
+        Assert.True(s.carselect[0].activeSelf);
     }
 
     [Fact]
