@@ -68,10 +68,10 @@ public class RGF_MainMenu : MonoBehaviour
         {
             Debug.Log("!! RGF_MainMenu Start ======1111");
             RGF_GlobalConstant.isNextLevelCome = false;
-            firstMenu.SetActive(value: false);
-            carselection.SetActive(value: true);
-            grage.SetActive(value: true);
-            weaponPannel.SetActive(value: true);
+            firstMenu.SetActive(false);
+            carselection.SetActive(true);
+            grage.SetActive(true);
+            weaponPannel.SetActive(true);
             // RGF_Store.Update picks up camercheck, turns off its camera, reruns its Start and
             // clears the flag.
             GameManager.Instance.camercheck = true;
@@ -110,11 +110,11 @@ public class RGF_MainMenu : MonoBehaviour
         }
         if (RGF_GlobalConstant.notificationCount == 0)
         {
-            notificationCircle.SetActive(value: false);
+            notificationCircle.SetActive(false);
         }
         else
         {
-            notificationCircle.SetActive(value: true);
+            notificationCircle.SetActive(true);
         }
     }
 
@@ -137,10 +137,10 @@ public class RGF_MainMenu : MonoBehaviour
         }
         if ("btnPlay".Equals(name))
         {
-            firstMenu.SetActive(value: false);
-            carselection.SetActive(value: true);
-            grage.SetActive(value: true);
-            weaponPannel.SetActive(value: true);
+            firstMenu.SetActive(false);
+            carselection.SetActive(true);
+            grage.SetActive(true);
+            weaponPannel.SetActive(true);
             GameManager.Instance.camercheck = true;
             // Turns off the menu camera so the garage view's camera takes over.
             camer.GetComponent<Camera>().enabled = false;
@@ -150,15 +150,15 @@ public class RGF_MainMenu : MonoBehaviour
         }
         else if ("btnSetting".Equals(name))
         {
-            firstMenu.SetActive(value: false);
-            settingPannel.SetActive(value: true);
+            firstMenu.SetActive(false);
+            settingPannel.SetActive(true);
             adspic.SetActive(false);
             soundSlider.value = RGF_GameData.Instance.GetVolum();
             soundManager.btnClickSound();
         }
         else if ("btnFreeCoins".Equals(name))
         {
-            firstMenu.SetActive(value: false);
+            firstMenu.SetActive(false);
             adspic.SetActive(false);
             watchVideoPannel.SetActive(true);
             soundManager.btnClickSound();
@@ -174,27 +174,27 @@ public class RGF_MainMenu : MonoBehaviour
         }
         else if ("btnQuit".Equals(name))
         {
-            firstMenu.SetActive(value: true);
+            firstMenu.SetActive(true);
             adspic.SetActive(false);
-            quitPannel.SetActive(value: false);
+            quitPannel.SetActive(false);
             soundManager.btnClickSound();
             new AndroidJavaClass("org.roid.sharp.ILBridge").CallStatic("exit", new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity"));
         }
         else if ("btnNo".Equals(name))
         {
-            firstMenu.SetActive(value: true);
+            firstMenu.SetActive(true);
             adspic.SetActive(false);
-            quitPannel.SetActive(value: false);
+            quitPannel.SetActive(false);
             soundManager.btnClickSound();
         }
         else if ("btnBackMenu".Equals(name))
         {
-            settingPannel.SetActive(value: false);
-            weaponPannel.SetActive(value: false);
-            carselection.SetActive(value: false);
-            grage.SetActive(value: false);
+            settingPannel.SetActive(false);
+            weaponPannel.SetActive(false);
+            carselection.SetActive(false);
+            grage.SetActive(false);
             adspic.SetActive(false);
-            firstMenu.SetActive(value: true);
+            firstMenu.SetActive(true);
             // Volume is saved only when leaving through this button. Until then slider changes
             // apply live through Update.
             RGF_GameData.Instance.SetVolum(soundSlider.value);
@@ -207,14 +207,14 @@ public class RGF_MainMenu : MonoBehaviour
         }
         else if ("btnAchievement".Equals(name))
         {
-            firstMenu.SetActive(value: false);
-            AchievementPannel.SetActive(value: true);
+            firstMenu.SetActive(false);
+            AchievementPannel.SetActive(true);
             soundManager.btnClickSound();
         }
         else if ("btnAchievementBack".Equals(name))
         {
-            firstMenu.SetActive(value: true);
-            AchievementPannel.SetActive(value: false);
+            firstMenu.SetActive(true);
+            AchievementPannel.SetActive(false);
             soundManager.btnClickSound();
         }
     }
@@ -229,13 +229,13 @@ public class RGF_MainMenu : MonoBehaviour
         notificationCircleText.text = RGF_GlobalConstant.notificationCount + string.Empty;
         if (RGF_GlobalConstant.notificationCount == 0)
         {
-            notificationCircle.SetActive(value: false);
+            notificationCircle.SetActive(false);
         }
     }
 
     public void RemoveAdsButtonOff()
     {
-        removeadbtn.SetActive(value: false);
+        removeadbtn.SetActive(false);
     }
 
     private void OnEnable()

@@ -48,14 +48,14 @@ public class RGF_MissionObjective : MonoBehaviour
 		// the new scene replaces this one.
 		Application.LoadLevelAsync("RGF_GamePlay");
 		soundmanager.btnGOSound();
-		loadingScreen.SetActive(value: true);
+		loadingScreen.SetActive(true);
 		loadingScreen.GetComponentInChildren<Text>().text = "加载中...";
 	}
 
 	public void BtnBack()
 	{
-		levelMenu.SetActive(value: true);
-		base.gameObject.SetActive(value: false);
+		levelMenu.SetActive(true);
+		base.gameObject.SetActive(false);
 		soundmanager.btnClickSound();
 	}
 }

@@ -35,7 +35,7 @@ public class RGF_Setting : MonoBehaviour
         MonoBehaviour.print(RGF_GameData.Instance.GetGraphicLevel());
         // GameObject.Find only returns active objects, so this needs an active "Title (2)" in the
         // scene.
-        GameObject.Find("Title (2)").SetActive(value: false);
+        GameObject.Find("Title (2)").SetActive(false);
         // A saved level outside 0..2 leaves both the toggles and the quality level unchanged.
         if (RGF_GameData.Instance.GetGraphicLevel() == 0)
         {

@@ -106,14 +106,14 @@ public class RGF_Store : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        BtnPrevious.SetActive(value: false);
+        BtnPrevious.SetActive(false);
         currenindex = 0;
         // The bar shows the unlocked level, with 1 as the default when nothing is saved.
         int value = PlayerPrefs.GetInt("UnlockLevel", 1);
         Xpbar.value = value;
         index = 0;
         item_name.text = ItemName[0];
-        carselect[currenindex].SetActive(value: true);
+        carselect[currenindex].SetActive(true);
         allGunsBtnImage[0].sprite = hoverImageGunBtn;
         RGF_GlobalConstant.isbuyItem = false;
         purcaseItemindexList = RGF_GameData.Instance.GetPurchaseItemList().ToList();
@@ -127,9 +127,9 @@ public class RGF_Store : MonoBehaviour
         else
         {
             RGF_GameData.Instance.SetCurrentGunIndex(0);
-            buyButton.SetActive(value: false);
-            pricePannel.SetActive(value: false);
-            selectButton.SetActive(value: true);
+            buyButton.SetActive(false);
+            pricePannel.SetActive(false);
+            selectButton.SetActive(true);
         }
         if (RGF_GameData.Instance.GetUnlockAllPurchased() != 0)
         {
@@ -141,19 +141,19 @@ public class RGF_Store : MonoBehaviour
         }
         soundmanager = Object.FindObjectOfType<RGF_SoundManager>();
         inAppScript = GameObject.Find("MyIAPManager").GetComponent<MyIAPManager>();
-        BtnNext.SetActive(value: true);
-        BtnPrevious.SetActive(value: true);
+        BtnNext.SetActive(true);
+        BtnPrevious.SetActive(true);
         // 9 is the last vehicle index, the same bound NextVehicle uses, so carselect is expected
         // to hold ten vehicles.
         if (currenindex == 9)
         {
-            BtnNext.SetActive(value: false);
-            BtnPrevious.SetActive(value: true);
+            BtnNext.SetActive(false);
+            BtnPrevious.SetActive(true);
         }
         if (currenindex == 0)
         {
-            BtnNext.SetActive(value: true);
-            BtnPrevious.SetActive(value: false);
+            BtnNext.SetActive(true);
+            BtnPrevious.SetActive(false);
         }
     }
 
@@ -175,24 +175,24 @@ public class RGF_Store : MonoBehaviour
         }
         for (int i = 0; i <= Items.Length - 1; i++)
         {
-            Items[i].SetActive(value: false);
+            Items[i].SetActive(false);
             allGunsBtnImage[i].sprite = normalImageGunBtn;
         }
         allGunsBtnImage[index].sprite = hoverImageGunBtn;
-        Items[index].SetActive(value: true);
+        Items[index].SetActive(true);
         purchasedItemList = RGF_GameData.Instance.GetPurchaseItemList();
         if (System.Array.IndexOf(purchasedItemList, index) == -1)
         {
-            buyButton.SetActive(value: true);
-            pricePannel.SetActive(value: true);
+            buyButton.SetActive(true);
+            pricePannel.SetActive(true);
             priceText.text = price[index] + string.Empty;
-            selectButton.SetActive(value: false);
+            selectButton.SetActive(false);
         }
         else
         {
-            buyButton.SetActive(value: false);
-            pricePannel.SetActive(value: false);
-            selectButton.SetActive(value: true);
+            buyButton.SetActive(false);
+            pricePannel.SetActive(false);
+            selectButton.SetActive(true);
         }
         soundmanager.btnClickSound();
     }
@@ -234,7 +234,7 @@ public class RGF_Store : MonoBehaviour
         if (GameManager.Instance.camercheck)
         {
             camermove.GetComponent<Camera>().enabled = false;
-            camerchild.SetActive(value: false);
+            camerchild.SetActive(false);
             Start();
             GameManager.Instance.camercheck = false;
         }
@@ -261,29 +261,29 @@ public class RGF_Store : MonoBehaviour
                 RGF_GameData.Instance.SetCurrentGunIndex(index);
                 return;
             }
-            BtnPrevious.SetActive(value: true);
+            BtnPrevious.SetActive(true);
             privousindex = currenindex;
             currenindex++;
-            carselect[privousindex].SetActive(value: false);
-            carselect[currenindex].SetActive(value: true);
+            carselect[privousindex].SetActive(false);
+            carselect[currenindex].SetActive(true);
             if (currenindex == 9)
             {
-                BtnNext.SetActive(value: false);
+                BtnNext.SetActive(false);
             }
         }
         purchasedItemList = RGF_GameData.Instance.GetPurchaseItemList();
         if (System.Array.IndexOf(purchasedItemList, index) == -1)
         {
-            buyButton.SetActive(value: true);
-            pricePannel.SetActive(value: true);
+            buyButton.SetActive(true);
+            pricePannel.SetActive(true);
             priceText.text = price[index] + string.Empty;
-            selectButton.SetActive(value: false);
+            selectButton.SetActive(false);
         }
         else
         {
-            buyButton.SetActive(value: false);
-            pricePannel.SetActive(value: false);
-            selectButton.SetActive(value: true);
+            buyButton.SetActive(false);
+            pricePannel.SetActive(false);
+            selectButton.SetActive(true);
         }
         soundmanager.btnClickSound();
     }
@@ -306,29 +306,29 @@ public class RGF_Store : MonoBehaviour
                 index = Items.Length - 1;
                 return;
             }
-            BtnNext.SetActive(value: true);
+            BtnNext.SetActive(true);
             privousindex = currenindex;
             currenindex--;
-            carselect[privousindex].SetActive(value: false);
-            carselect[currenindex].SetActive(value: true);
+            carselect[privousindex].SetActive(false);
+            carselect[currenindex].SetActive(true);
             if (currenindex == 0)
             {
-                BtnPrevious.SetActive(value: false);
+                BtnPrevious.SetActive(false);
             }
         }
         purchasedItemList = RGF_GameData.Instance.GetPurchaseItemList();
         if (System.Array.IndexOf(purchasedItemList, index) == -1)
         {
-            buyButton.SetActive(value: true);
-            pricePannel.SetActive(value: true);
+            buyButton.SetActive(true);
+            pricePannel.SetActive(true);
             priceText.text = price[index] + string.Empty;
-            selectButton.SetActive(value: false);
+            selectButton.SetActive(false);
         }
         else
         {
-            buyButton.SetActive(value: false);
-            pricePannel.SetActive(value: false);
-            selectButton.SetActive(value: true);
+            buyButton.SetActive(false);
+            pricePannel.SetActive(false);
+            selectButton.SetActive(true);
         }
         soundmanager.btnClickSound();
     }
@@ -340,17 +340,17 @@ public class RGF_Store : MonoBehaviour
         // 0, and with 1200 gold leaves 700.
         if (price[index] > RGF_GameData.Instance.GetGold())
         {
-            errorPannel.SetActive(value: true);
+            errorPannel.SetActive(true);
         }
         else
         {
             int gold = RGF_GameData.Instance.GetGold();
             gold -= price[index];
             RGF_GameData.Instance.SetGold(gold);
-            buyButton.SetActive(value: false);
-            pricePannel.SetActive(value: false);
+            buyButton.SetActive(false);
+            pricePannel.SetActive(false);
             RGF_GameData.Instance.SetGuns(index);
-            selectButton.SetActive(value: true);
+            selectButton.SetActive(true);
             // Re-reads the saved list before appending, so a list saved elsewhere is not
             // overwritten by a stale copy.
             purcaseItemindexList = RGF_GameData.Instance.GetPurchaseItemList().ToList();
@@ -365,7 +365,7 @@ public class RGF_Store : MonoBehaviour
 
     public void CancelBtn()
     {
-        errorPannel.SetActive(value: false);
+        errorPannel.SetActive(false);
         soundmanager.btnClickSound();
     }
 
@@ -373,17 +373,17 @@ public class RGF_Store : MonoBehaviour
     {
         Debug.Log("!! RGF_Store WatchVideo ===");
         RGF_GlobalConstant.isGunStor = true;
-        errorPannel.SetActive(value: false);
-        gunStor.SetActive(value: false);
-        WatchVideoPannel.SetActive(value: true);
+        errorPannel.SetActive(false);
+        gunStor.SetActive(false);
+        WatchVideoPannel.SetActive(true);
         soundmanager.btnClickSound();
     }
 
     public void StorePannel()
     {
         RGF_GlobalConstant.isGunStor = true;
-        gunStor.SetActive(value: false);
-        WatchVideoPannel.SetActive(value: true);
+        gunStor.SetActive(false);
+        WatchVideoPannel.SetActive(true);
         soundmanager.btnClickSound();
     }
 
@@ -391,16 +391,16 @@ public class RGF_Store : MonoBehaviour
     {
         Debug.Log("sasa--RGF_Store Close关闭按钮");
         MyAdvertisementManager.OnShowBannerAds(true, true);
-        weaponMenu.SetActive(value: false);
+        weaponMenu.SetActive(false);
         camermove.GetComponent<Camera>().enabled = true;
         // Same camera position and rotation as in SelectBtn. Change both together.
         camermove.transform.localPosition = new Vector3(633.4f, 310.27f, -20f);
         camermove.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
-        camerchild.SetActive(value: true);
-        grage.SetActive(value: false);
-        carselection.SetActive(value: false);
+        camerchild.SetActive(true);
+        grage.SetActive(false);
+        carselection.SetActive(false);
         adspic.SetActive(false);
-        MainControl.SetActive(value: true);
+        MainControl.SetActive(true);
         soundmanager.btnClickSound();
         if ((bool)GameObject.Find("RateUs"))
         {
@@ -418,7 +418,7 @@ public class RGF_Store : MonoBehaviour
         {
             base.transform.Find("MainMenu/more").localScale = Vector3.zero;
         }
-        carselect[currenindex].SetActive(value: false);
+        carselect[currenindex].SetActive(false);
     }
 
     /// <summary>
@@ -430,16 +430,16 @@ public class RGF_Store : MonoBehaviour
         Debug.Log("sasa RGF_Store SelectBtn选择按钮");
         MyAdvertisementManager.OnShowNativeAds(3);
         MyAdvertisementManager.OnShowBannerAds(true);
-        weaponMenu.SetActive(value: false);
+        weaponMenu.SetActive(false);
         camermove.GetComponent<Camera>().enabled = true;
         camermove.transform.localPosition = new Vector3(633.4f, 310.27f, -20f);
         camermove.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
-        camerchild.SetActive(value: true);
-        grage.SetActive(value: false);
-        carselection.SetActive(value: false);
-        ModeSelection.SetActive(value: true);
+        camerchild.SetActive(true);
+        grage.SetActive(false);
+        carselection.SetActive(false);
+        ModeSelection.SetActive(true);
         soundmanager.btnClickSound();
-        carselect[currenindex].SetActive(value: false);
+        carselect[currenindex].SetActive(false);
     }
 
     /// <summary>
@@ -454,9 +454,9 @@ public class RGF_Store : MonoBehaviour
             SelectedGun(0);
             return;
         }
-        buyButton.SetActive(value: false);
-        pricePannel.SetActive(value: false);
-        selectButton.SetActive(value: true);
+        buyButton.SetActive(false);
+        pricePannel.SetActive(false);
+        selectButton.SetActive(true);
     }
 
     public void UnlockAll()
