@@ -2,7 +2,7 @@ using UnityEngine.EventSystems;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public class LevelReset : MonoBehaviour, IPointerClickHandler, IEventSystemHandler
+public class LevelReset : MonoBehaviour, IPointerClickHandler
 {
 	public void OnPointerClick(PointerEventData data)
 	{

@@ -11,7 +11,7 @@ public class MenuSceneLoader : MonoBehaviour
 		// Creates one copy of menuUI per instance of this component, at Awake.
 		if (m_Go == null)
 		{
-			m_Go = Object.Instantiate(menuUI);
+			m_Go = Instantiate(menuUI);
 		}
 	}
 }

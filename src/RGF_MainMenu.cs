@@ -78,7 +78,7 @@ public class RGF_MainMenu : MonoBehaviour
             adspic.SetActive(false);
         }
         RenderSettings.skybox = skybox;
-        soundManager = Object.FindObjectOfType<RGF_SoundManager>();
+        soundManager = FindObjectOfType<RGF_SoundManager>();
         inAppScript = GameObject.Find("MyIAPManager").GetComponent<MyIAPManager>();
         // -1 is SleepTimeout.NeverSleep, which keeps the screen on while the menu is open.
         Screen.sleepTimeout = -1;
@@ -86,9 +86,9 @@ public class RGF_MainMenu : MonoBehaviour
         GameObject.Find("RemoveAds").SetActive(false);
         // Checked first because the child may be absent. Scaling to zero hides it but leaves it
         // active.
-        if ((bool)base.transform.Find("MainMenu/more"))
+        if (transform.Find("MainMenu/more"))
         {
-            base.transform.Find("MainMenu/more").localScale = Vector3.zero;
+            transform.Find("MainMenu/more").localScale = Vector3.zero;
         }
         adspic.SetActive(false);
     }
@@ -163,11 +163,11 @@ public class RGF_MainMenu : MonoBehaviour
             watchVideoPannel.SetActive(true);
             soundManager.btnClickSound();
             // The object is hidden only if it is found, so the panel opens even when it is absent.
-            if ((bool)GameObject.Find("FreeCoins"))
+            if (GameObject.Find("FreeCoins"))
             {
                 GameObject.Find("FreeCoins").SetActive(false);
             }
-            if ((bool)watchVideoPannel.transform.Find("Gold/Viewport/Content/Item1"))
+            if (watchVideoPannel.transform.Find("Gold/Viewport/Content/Item1"))
             {
                 watchVideoPannel.transform.Find("Gold/Viewport/Content/Item1").localScale = Vector3.zero;
             }

@@ -29,8 +29,8 @@ public class RGF_MissionObjective : MonoBehaviour
 
 	private void OnEnable()
 	{
-		MonoBehaviour.print(RGF_GlobalConstant.selectedlevel + "Level");
-		soundmanager = UnityEngine.Object.FindObjectOfType<RGF_SoundManager>();
+		print(RGF_GlobalConstant.selectedlevel + "Level");
+		soundmanager = FindObjectOfType<RGF_SoundManager>();
 	}
 
 	public void Update()
@@ -55,7 +55,7 @@ public class RGF_MissionObjective : MonoBehaviour
 	public void BtnBack()
 	{
 		levelMenu.SetActive(true);
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		soundmanager.btnClickSound();
 	}
 }

@@ -31,8 +31,8 @@ public class RGF_Setting : MonoBehaviour
     private void Start()
     {
         Debug.Log("!! RGF_Setting Start ==========");
-        soundmanager = Object.FindObjectOfType<RGF_SoundManager>();
-        MonoBehaviour.print(RGF_GameData.Instance.GetGraphicLevel());
+        soundmanager = FindObjectOfType<RGF_SoundManager>();
+        print(RGF_GameData.Instance.GetGraphicLevel());
         // GameObject.Find only returns active objects, so this needs an active "Title (2)" in the
         // scene.
         GameObject.Find("Title (2)").SetActive(false);
@@ -68,13 +68,13 @@ public class RGF_Setting : MonoBehaviour
     {
         RGF_GameData.Instance.SetGraphicLevel(0);
         QualitySettings.SetQualityLevel(0);
-        MonoBehaviour.print("L");
+        print("L");
         soundmanager.btnClickSound();
     }
 
     public void MediumQuailty()
     {
-        MonoBehaviour.print("M");
+        print("M");
         RGF_GameData.Instance.SetGraphicLevel(1);
         QualitySettings.SetQualityLevel(1);
         soundmanager.btnClickSound();
@@ -84,7 +84,7 @@ public class RGF_Setting : MonoBehaviour
     {
         RGF_GameData.Instance.SetGraphicLevel(2);
         QualitySettings.SetQualityLevel(2);
-        MonoBehaviour.print("H");
+        print("H");
         soundmanager.btnClickSound();
     }
 

@@ -12,7 +12,7 @@ public class RGF_SoundManager : MonoBehaviour
 	{
 		// Kept across scene loads so scripts in later scenes can still find it with
 		// FindObjectOfType.
-		Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
 
 	public void btnClickSound()

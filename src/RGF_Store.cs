@@ -139,7 +139,7 @@ public class RGF_Store : MonoBehaviour
         {
             unlockAllButton.SetActive(false);
         }
-        soundmanager = Object.FindObjectOfType<RGF_SoundManager>();
+        soundmanager = FindObjectOfType<RGF_SoundManager>();
         inAppScript = GameObject.Find("MyIAPManager").GetComponent<MyIAPManager>();
         BtnNext.SetActive(true);
         BtnPrevious.SetActive(true);
@@ -402,21 +402,21 @@ public class RGF_Store : MonoBehaviour
         adspic.SetActive(false);
         MainControl.SetActive(true);
         soundmanager.btnClickSound();
-        if ((bool)GameObject.Find("RateUs"))
+        if (GameObject.Find("RateUs"))
         {
             GameObject.Find("RateUs").SetActive(false);
         }
-        if ((bool)GameObject.Find("RemoveAds"))
+        if (GameObject.Find("RemoveAds"))
         {
             GameObject.Find("RemoveAds").SetActive(false);
         }
-        if ((bool)GameObject.Find("more"))
+        if (GameObject.Find("more"))
         {
             GameObject.Find("more").SetActive(false);
         }
-        if ((bool)base.transform.Find("MainMenu/more"))
+        if (transform.Find("MainMenu/more"))
         {
-            base.transform.Find("MainMenu/more").localScale = Vector3.zero;
+            transform.Find("MainMenu/more").localScale = Vector3.zero;
         }
         carselect[currenindex].SetActive(false);
     }
