@@ -18,13 +18,13 @@ public class CameraSwitch : MonoBehaviour
 	public void NextCamera()
 	{
 		// Wraps back to the first object after the last, e.g. with 3 objects 2 goes to 0.
-		int num = ((m_CurrentActiveObject + 1 >= objects.Length) ? 0 : (m_CurrentActiveObject + 1));
+		int next = m_CurrentActiveObject + 1 >= objects.Length ? 0 : m_CurrentActiveObject + 1;
 		for (int i = 0; i < objects.Length; i++)
 		{
 			// Leaves exactly one object active.
-			objects[i].SetActive(i == num);
+			objects[i].SetActive(i == next);
 		}
-		m_CurrentActiveObject = num;
+		m_CurrentActiveObject = next;
 		text.text = objects[m_CurrentActiveObject].name;
 	}
 }

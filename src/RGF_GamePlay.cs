@@ -207,26 +207,20 @@ public class RGF_GamePlay : MonoBehaviour
         int time =(int)( GameManager.Instance.totaltime - GameManager.Instance.timer);
         if(time<=30)
         {
-            int num = RGF_GameData.Instance.GetGold();
-            num = num + 200;
-            RGF_GameData.Instance.SetGold(num);
+            RGF_GameData.Instance.SetGold(RGF_GameData.Instance.GetGold() + 200);
             starts[0].SetActive(true);
             Invoke("start1", 1);
         }
 
         else if (time > 30 && time <= 80)
         {
-            int num = RGF_GameData.Instance.GetGold();
-            num = num + 200;
-            RGF_GameData.Instance.SetGold(num);
+            RGF_GameData.Instance.SetGold(RGF_GameData.Instance.GetGold() + 200);
             starts[0].SetActive(true);
             Invoke("start3", 1);
         }
         else if(time > 80 )
         {
-            int num = RGF_GameData.Instance.GetGold();
-            num = num + 200;
-            RGF_GameData.Instance.SetGold(num);
+            RGF_GameData.Instance.SetGold(RGF_GameData.Instance.GetGold() + 200);
             starts[0].SetActive(true);
         }
     

@@ -109,8 +109,7 @@ public class RGF_Store : MonoBehaviour
         BtnPrevious.SetActive(false);
         currenindex = 0;
         // The bar shows the unlocked level, with 1 as the default when nothing is saved.
-        int value = PlayerPrefs.GetInt("UnlockLevel", 1);
-        Xpbar.value = value;
+        Xpbar.value = PlayerPrefs.GetInt("UnlockLevel", 1);
         index = 0;
         item_name.text = ItemName[0];
         carselect[currenindex].SetActive(true);
