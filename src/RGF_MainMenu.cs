@@ -80,8 +80,8 @@ public class RGF_MainMenu : MonoBehaviour
         RenderSettings.skybox = skybox;
         soundManager = FindObjectOfType<RGF_SoundManager>();
         inAppScript = GameObject.Find("MyIAPManager").GetComponent<MyIAPManager>();
-        // -1 is SleepTimeout.NeverSleep, which keeps the screen on while the menu is open.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen on while the menu is open.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         GameObject.Find("RateUs").SetActive(false);
         GameObject.Find("RemoveAds").SetActive(false);
         // Checked first because the child may be absent. Scaling to zero hides it but leaves it
