@@ -23,8 +23,8 @@ public class AchievementItem : MonoBehaviour
         // The fill is progress over target, e.g. 3 of 5 adds 0.6. It is added to the fill the
         // prefab starts with.
         float max =  1f / targetP;
-        float sase = max * RGF_GameData.Instance.GetAchievementProgressData(name.text);
-        progressSlider.fillAmount += sase;
+        float fill = max * RGF_GameData.Instance.GetAchievementProgressData(name.text);
+        progressSlider.fillAmount += fill;
     }
 
     public void ClaimBtn()

@@ -144,8 +144,8 @@ public class Data : MonoBehaviour
                 break;
 
             case 8:
-                GameController rgf1 = FindObjectOfType<GameController>();
-                rgf1.afterplayingvideoad();
+                GameController gameController = FindObjectOfType<GameController>();
+                gameController.afterplayingvideoad();
                 break;
 
         }
